@@ -1,0 +1,346 @@
+using Welririx.Core;
+using Welririx.Inventory.PurchasingCommon;
+using Welririx.UI.Web.Controls;
+using Welririx.UI.Web.Events;
+using System;
+using System.Collections;
+
+namespace Welririx.Inventory.ManufacturerPartCatalog
+{
+  /// <summary>
+  /// Drives the create-manufacturer-catalog flow: part and manufacturer popups, vendor part lookup
+  /// and linking, save, then the confirmation page.
+  /// </summary>
+  public class ManufacturerSetupApplet : ManufacturerSetupBaseApplet
+  {
+    private const string m_MANUFACTURERCATALOG = "ManufacturerCatalog";
+
+    public ManufacturerSetupApplet()
+    {
+    }
+
+    protected override string PageUrl => this.PagePath + "/AddToManufacturerCatalog.aspx";
+
+    /// <summary>
+    /// Read by VendorPartLookupApplet through its parent delegate to filter the search; throws if
+    /// the state value is null, so OpenVendLookupWin must save it first.
+    /// </summary>
+    public string GetPartNumber => this.GetStateValue("PartNumber").ToString();
+
+    public override Result InitView()
+    {
+      Result success = Result.Success;
+      success = this.SetViewPage(this.PageUrl);
+      return success;
+    }
+
+    protected override Result InitialLoad()
+    {
+      Result success = Result.Success;
+      try
+      {
+        success = base.InitialLoad();
+        // Only the confirmation page has these labels; the values were saved to state just before
+        // the switch to this page in SaveManufacturerCatalog.
+        if (this.VContext.Page.ViewPage == "PostAddManufacturerCatalog.aspx")
+        {
+          ((TextTemplate) this.FindControl("ttHeader")).Labels[1].Text = this.GetStateValue("ManufacturerPartNumber").ToString();
+          ((TextTemplate) this.FindControl("ttMfrPrtNo")).Labels[1].Text = this.GetStateValue("ManufacturerPartNumber").ToString();
+          ((TextTemplate) this.FindControl("ttMfrDesc")).Labels[1].Text = this.GetStateValue("ManufacturerPartDescription").ToString();
+        }
+      }
+      catch (Exception ex)
+      {
+        this.OpenErrorBox(ex);
+      }
+      return success;
+    }
+
+    protected override Result SetDefaultValues()
+    {
+      Result success = Result.Success;
+      // State is reset before the base call so a restarted flow never shows the previous entry's
+      // part or confirmation values.
+      this.SaveStateValue("PartNumber", (object) null);
+      this.SaveStateValue("ManufacturerPartNumber", (object) null);
+      this.SaveStateValue("ManufacturerPartDescription", (object) null);
+      try
+      {
+        success = base.SetDefaultValues();
+        // A catalog component is created only when none is registered, so repeated default setup
+        // keeps the one already in the list.
+        if (success.IsSuccess && this.CompList.GetByID("ManufacturerCatalog") == null)
+        {
+          IManufacturerCatalog newComponent = (IManufacturerCatalog) ServerApplication.NewComponent("Welririx.Inventory.ManufacturerCatalog", (Welririx.Core.Business.IComponent) null, this.CurrentUser);
+          if (newComponent != null)
+          {
+            this.CompList.Add((Welririx.Core.Business.IComponent) newComponent, "ManufacturerCatalog");
+            newComponent.AddedBy = this.CurrentUser.Employee.ToString();
+            newComponent.AddedDateTime = DateTime.Now;
+          }
+        }
+      }
+      catch (Exception ex)
+      {
+        this.OpenErrorBox(ex);
+      }
+      return success;
+    }
+
+    protected override void CleanUpStateSettings()
+    {
+      base.CleanUpStateSettings();
+      this.ClearStateValue("PartNumber");
+      this.ClearStateValue("ManufacturerPartNumber");
+      this.ClearStateValue("ManufacturerPartDescription");
+    }
+
+    public Result SaveManufacturerCatalog()
+    {
+      Result result = Result.Success;
+      IManufacturerCatalog byId = (IManufacturerCatalog) this.CompList.GetByID("ManufacturerCatalog");
+      if (byId != null)
+      {
+        // The part is marked not deleted before validation so the saved entry never points at a
+        // deleted part.
+        byId.Part.IsDeleted = (short) 0;
+        if (this.ValidatePageControls())
+        {
+          try
+          {
+            ((Welririx.Core.Business.IComponent) byId).BeginTransaction();
+            ((Welririx.Core.Business.IComponent) byId).ProcessCollectionsRecursively = true;
+            byId.IsDeleted = (short) 0;
+            result = ((Welririx.Core.Business.IComponent) byId).Add();
+            if (result.IsSuccess)
+            {
+              result = ((Welririx.Core.Business.IComponent) byId).CommitTransaction();
+              if (result.IsSuccess)
+              {
+                this.SaveStateValue("ManufacturerPartNumber", (object) byId.ManufacturerPartNumber);
+                this.SaveStateValue("ManufacturerPartDescription", (object) byId.Description);
+                // State values are stored before the page switch because InitialLoad on the
+                // confirmation page reads them.
+                result = this.SetViewPage(this.PagePath + "/PostAddManufacturerCatalog.aspx");
+              }
+            }
+            else
+            {
+              ((Welririx.Core.Business.IComponent) byId).RollBackTransaction();
+              // Code 6011 from Add is shown as a duplicate manufacturer part number; other
+              // failures return their result with no field message.
+              if (result.Code == 6011L)
+                result = this.Page.AddCommand((Welririx.UI.Web.Controls.Command) new CmdSetValidationMsg("ebManufacturerPartNumber", "Manufacturer Part Number should be unique. A part with the same number already exists."));
+            }
+          }
+          catch (ResultException ex)
+          {
+            // Code 6007 thrown during save is reported on the same edit box as a part number
+            // clash; the transaction is rolled back for any ResultException.
+            if (ex.Result.Code == 6007L)
+              result = this.Page.AddCommand((Welririx.UI.Web.Controls.Command) new CmdSetValidationMsg("ebManufacturerPartNumber", "Part Number should be unique. A part with the same number already exists."));
+            ((Welririx.Core.Business.IComponent) byId).RollBackTransaction();
+          }
+        }
+      }
+      return result;
+    }
+
+    public Result ClearForm()
+    {
+      Result result = Result.Success;
+      IDictionaryEnumerator enumerator = this.VContext.ControlValues.GetEnumerator();
+      ArrayList arrayList = new ArrayList();
+      while (enumerator.MoveNext())
+      {
+        // Matches any control key containing "eb" anywhere, not only as a prefix. Keys are
+        // collected first so the dictionary is not changed while it is enumerated.
+        if (enumerator.Key.ToString().IndexOf("eb") != -1)
+          arrayList.Add(enumerator.Key.ToString());
+      }
+      foreach (object obj in arrayList)
+        result = this.SetControlValue(obj.ToString(), (object) "");
+      return result;
+    }
+
+    public Result OpenPartPopup()
+    {
+      return this.CallChildApplet("Welririx.Inventory.Setup.PartPopupApplet", new EventDelegate(this.PartPopupClosed), new object[1]
+      {
+        (object) this.GetControlValueContaining(this.VContext.SourceID).ToString()
+      });
+    }
+
+    public Result PartPopupClosed(params object[] info)
+    {
+      Result result = Result.Success;
+      // A bool first argument means the popup closed without a selection, so the fields stay
+      // unchanged.
+      if (info != null && info.Length > 0 && !(info[0] is bool))
+      {
+        string str1 = info[0].ToString();
+        string str2 = "";
+        IPartCatalog partCatalog = (IPartCatalog) this.NewComponent("Welririx.Inventory.PartCatalog");
+        if (partCatalog != null)
+        {
+          partCatalog.PartNumber = str1;
+          result += partCatalog.Load();
+          // With no matching part the number is still filled in and the description is left empty.
+          if (result.IsSuccess && !result.IsNoDataFound)
+            str2 = partCatalog.Description;
+        }
+        result = result + this.SetControlValue("ebPartNumber", (object) str1) + this.SetControlValue("ebPartDescription", (object) str2);
+      }
+      return result;
+    }
+
+    public Result OpenVendLookupWin()
+    {
+      Result result = Result.Success;
+      string str = this.GetControlValue("ebPartNumber").ToString();
+      if (str == null || str.Length == 0)
+        result = this.Page.AddCommand((Welririx.UI.Web.Controls.Command) new CmdSetValidationMsg("ebPartNumber", "Specify a Part Number."));
+      else
+      {
+        // Saved so the lookup applet can read it through GetPartNumber.
+        this.SaveStateValue("PartNumber", (object) str);
+        result = this.CallChildApplet("Welririx.Inventory.ManufacturerPartCatalog.VendorPartLookupApplet", new EventDelegate(this.OnSelectVendPart), (object[]) null);
+      }
+      return result;
+    }
+
+    public Result OnSelectVendPart(params object[] obj)
+    {
+      Result result = Result.Success;
+      if (obj != null)
+      {
+        if (obj.Length > 0 && obj[0] is GridState)
+        {
+          GridState gridState = (GridState) obj[0];
+          if (gridState != null)
+          {
+            // Each selected row adds one cross reference; AddUnique keeps a vendor part from being
+            // linked twice.
+            if (gridState.SelectedRows.Count > 0)
+            {
+              IManufacturerCatalog byId = (IManufacturerCatalog) this.CompList.GetByID("ManufacturerCatalog");
+              if (byId != null)
+              {
+                try
+                {
+                  foreach (GridState.GridRow selectedRow in (CollectionBase) gridState.SelectedRows)
+                  {
+                    IManufacturerCrossReference newComponent = (IManufacturerCrossReference) ServerApplication.NewComponent("Welririx.Inventory.ManufacturerCrossReference", (Welririx.Core.Business.IComponent) null, this.CurrentUser);
+                    if (newComponent != null)
+                    {
+                      newComponent.VendorCatalog.VendorPartNumber = selectedRow.Cells["VendorPartNumber"].Value.ToString();
+                      // Throws if the grid cell is not an integer; the catch shows it in the error
+                      // box.
+                      newComponent.VendorCatalog.VendorCatalogKey = int.Parse(selectedRow.Cells["VendorCatalogKey"].Value.ToString());
+                      newComponent.VendorCatalog.Vendor.Code = selectedRow.Cells["Vendor.Code"].Value.ToString();
+                      newComponent.AddedBy = this.CurrentUser.Employee.ToString();
+                      newComponent.AddedDateTime = DateTime.Now;
+                    }
+                    result = byId.ManufacturerParts.AddUnique((Welririx.Core.Business.IComponent) newComponent);
+                  }
+                  // Only the result of the last AddUnique decides whether the grid is refreshed.
+                  if (result.IsSuccess)
+                    ((GridState) this.GetControlValue("gdVendor")).Refresh(true);
+                }
+                catch (Exception ex)
+                {
+                  this.OpenErrorBox(ex);
+                }
+              }
+            }
+          }
+        }
+      }
+      return result;
+    }
+
+    /// <summary>
+    /// Deleted grid keys are vendor catalog keys; each removes at most the first cross reference
+    /// with that key, and keys with no match are skipped.
+    /// </summary>
+    protected override Result DeleteGridRows(GridState gs, string comp)
+    {
+      Result result = Result.Success;
+      Welririx.Core.Business.ComponentCollection componentProperty = (Welririx.Core.Business.ComponentCollection) this.GetComponentProperty(gs.Bind);
+      int num = 0;
+      IEnumerator enumerator = gs.DeletedKeys.GetEnumerator();
+      while (enumerator.MoveNext())
+      {
+        num = int.Parse(enumerator.Current.ToString());
+        foreach (IManufacturerCrossReference component in (IEnumerable) componentProperty)
+        {
+          if (component.VendorCatalog.VendorCatalogKey == num)
+          {
+            result = componentProperty.Remove((Welririx.Core.Business.IComponent) component);
+            break;
+          }
+        }
+      }
+      if (result.IsSuccess)
+        gs.Refresh(true);
+      return result;
+    }
+
+    public Result RestartProcess()
+    {
+      Result result = Result.Success;
+      try
+      {
+        // Defaults run first so the page is rebuilt over a new, empty catalog component.
+        result = this.SetDefaultValues();
+        if (result.IsSuccess)
+          result = this.InitView();
+      }
+      catch (Exception ex)
+      {
+        this.OpenErrorBox(ex);
+      }
+      return result;
+    }
+
+    public Result OpenInfoviewer()
+    {
+      Result result = Result.Success;
+      try
+      {
+        IManufacturerCatalog byId = (IManufacturerCatalog) this.CompList.GetByID("ManufacturerCatalog");
+        if (byId != null)
+          result = this.CallChildApplet("Welririx.Inventory.ManufacturerPartCatalog.ManufacturerInfoViewerApplet", (EventDelegate) null, new object[1]
+          {
+            (object) byId.ManufacturerCatalogKey
+          });
+      }
+      catch (Exception ex)
+      {
+        this.OpenErrorBox(ex);
+      }
+      return result;
+    }
+
+    public Result OnManufacturerPopup()
+    {
+      Result result = Result.Success;
+      result = this.CallChildApplet("Welririx.Resources.ManufacturerPopupApplet", new EventDelegate(this.OnManufacturerPopupClosed), new object[1]
+      {
+        (object) (string) this.GetControlValContaining("ebManufacturer")
+      });
+      return result;
+    }
+
+    public Result OnManufacturerPopupClosed(params object[] parameters)
+    {
+      Result result = Result.Success;
+      if (parameters != null && parameters.Length > 0)
+      {
+        string str = parameters[0].ToString();
+        result = result + this.SetControlValue(this.GetDecoratedName("ebManufacturer"), (object) str);
+      }
+      return result;
+    }
+  }
+}

@@ -1,0 +1,71 @@
+using Welririx.Core;
+using Welririx.Core.Data;
+using Welririx.UI.Web.Controls;
+using Welririx.UI.Web.Events;
+using System;
+
+namespace Welririx.Inventory.ManufacturerPartCatalog
+{
+  /// <summary>
+  /// Searches vendor catalog parts for the part chosen in the parent applet, returning rows for
+  /// OnSelectVendPart.
+  /// </summary>
+  public class VendorPartLookupApplet : Welririx.Search.SearchApplet
+  {
+    public VendorPartLookupApplet()
+    {
+    }
+
+    public override Result InitView()
+    {
+      return this.InitView(true, true, this.PagePath + "/VendPartLookup.ascx");
+    }
+
+    public Result ApplyChanges()
+    {
+      return ((GridState) this.GetControlValue(this.VContext.SourceID)).AcceptEdits();
+    }
+
+    protected override Result PerformSearch(DBOperativeCollection wheres, bool substitute)
+    {
+      Result result = Result.Success;
+      string str = this.GetDelegateProperty(this.ParentDelegate, "GetPartNumber").ToString();
+      try
+      {
+        // Any incoming criteria are replaced, so results are always limited to the parent's part
+        // number and to vendor catalog rows not marked deleted.
+        wheres = new DBOperativeCollection();
+        wheres.Add((IDOperative) new IDOperativeByCommonID("Inventory", "VendorCatalog.Part.PartNumber", ComparisonOperator.Equals, (object) str));
+        wheres.Add((IDOperative) new IDOperativeByCommonID("Inventory", "VendorCatalog.IsDeleted", ComparisonOperator.Equals, (object) 0));
+        result = base.PerformSearch(wheres, substitute);
+      }
+      catch (Exception ex)
+      {
+        this.OpenErrorBox(ex);
+      }
+      return result;
+    }
+
+    public Result OnVendorPopup()
+    {
+      Result result = Result.Success;
+      string str = (string) this.GetControlValContaining("ebVendCode");
+      result = this.CallChildApplet("Welririx.Resources.VendorPopupApplet", new EventDelegate(this.OnVendorPopupClosed), new object[1]
+      {
+        (object) str
+      });
+      return result;
+    }
+
+    public Result OnVendorPopupClosed(params object[] parameters)
+    {
+      Result result = Result.Success;
+      if (parameters != null && parameters.Length > 0)
+      {
+        string str = parameters[0].ToString();
+        result = result + this.SetControlValue(this.GetDecoratedName("ebVendCode"), (object) str);
+      }
+      return result;
+    }
+  }
+}
