@@ -385,7 +385,7 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
             Result oResult = Result.Success;
 
             String sQuery; //Search value
-            sQuery = (string)GetControlValContaining("ebManufacturer");
+            sQuery = (string)GetControlValueContaining("ebManufacturer");
 
             oResult = this.CallChildApplet("Welririx.Resources.ManufacturerPopupApplet",new EventDelegate(this.OnManufacturerPopupClosed),sQuery);
             return (oResult);

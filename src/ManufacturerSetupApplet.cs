@@ -45,7 +45,7 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
         if (this.VContext.Page.ViewPage == "PostAddManufacturerCatalog.aspx")
         {
           ((TextTemplate) this.FindControl("ttHeader")).Labels[1].Text = this.GetStateValue("ManufacturerPartNumber").ToString();
-          ((TextTemplate) this.FindControl("ttMfrPrtNo")).Labels[1].Text = this.GetStateValue("ManufacturerPartNumber").ToString();
+          ((TextTemplate) this.FindControl("ttMfrPrtno")).Labels[1].Text = this.GetStateValue("ManufacturerPartNumber").ToString();
           ((TextTemplate) this.FindControl("ttMfrDesc")).Labels[1].Text = this.GetStateValue("ManufacturerPartDescription").ToString();
         }
       }
@@ -67,9 +67,9 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
       try
       {
         success = base.SetDefaultValues();
-        // A catalog component is created only when none is registered, so repeated default setup
-        // keeps the one already in the list.
-        if (success.IsSuccess && this.CompList.GetByID("ManufacturerCatalog") == null)
+        // A new catalog component replaces any registered one, so a restarted flow starts from an
+        // empty entry.
+        if (success.IsSuccess)
         {
           IManufacturerCatalog newComponent = (IManufacturerCatalog) ServerApplication.NewComponent("Welririx.Inventory.ManufacturerCatalog", (Welririx.Core.Business.IComponent) null, this.CurrentUser);
           if (newComponent != null)
@@ -327,7 +327,7 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
       Result result = Result.Success;
       result = this.CallChildApplet("Welririx.Resources.ManufacturerPopupApplet", new EventDelegate(this.OnManufacturerPopupClosed), new object[1]
       {
-        (object) (string) this.GetControlValContaining("ebManufacturer")
+        (object) (string) this.GetControlValueContaining("ebManufacturer")
       });
       return result;
     }

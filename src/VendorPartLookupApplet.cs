@@ -49,7 +49,7 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
     public Result OnVendorPopup()
     {
       Result result = Result.Success;
-      string str = (string) this.GetControlValContaining("ebVendCode");
+      string str = (string) this.GetControlValueContaining("ebVendCode");
       result = this.CallChildApplet("Welririx.Resources.VendorPopupApplet", new EventDelegate(this.OnVendorPopupClosed), new object[1]
       {
         (object) str
