@@ -35,7 +35,7 @@ namespace Welririx.Inventory.ManufacturerPartCatalog.Tests
 		[Fact]
 		public void Delete_WithNothingTicked_AsksForASelection()
 		{
-			Browser b = Browser.Lookup("P").Post(":OnManufacturerPartDelete");
+			Browser b = Browser.Start("ManufacturerLookupApplet").Post(":OnManufacturerPartDelete");
 			Assert.Contains("Select at least one manufacturer catalog entry.", b.Html);
 			Assert.EndsWith("Applet.aspx", b.Url);
 		}
