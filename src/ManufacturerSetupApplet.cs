@@ -45,7 +45,7 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
         if (this.VContext.Page.ViewPage == "PostAddManufacturerCatalog.aspx")
         {
           ((TextTemplate) this.FindControl("ttHeader")).Labels[1].Text = this.GetStateValue("ManufacturerPartNumber").ToString();
-          ((TextTemplate) this.FindControl("ttMfrPrtno")).Labels[1].Text = this.GetStateValue("ManufacturerPartNumber").ToString();
+          ((TextTemplate) this.FindControl("ttMfrPrtNo")).Labels[1].Text = this.GetStateValue("ManufacturerPartNumber").ToString();
           ((TextTemplate) this.FindControl("ttMfrDesc")).Labels[1].Text = this.GetStateValue("ManufacturerPartDescription").ToString();
         }
       }
