@@ -191,10 +191,10 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
 			if ( ValidatePageControls() )
 			{
 				IManufacturerCatalog oManufacturerCatalog = (IManufacturerCatalog)CompList.GetByID(m_MANUFACTURERCATALOG);
-                oManufacturerCatalog.ManufacturerCatalogKey = (int)GetStateValue("ManufacturerCatalogKey");
 				
 				if ( oManufacturerCatalog != null )
 				{
+                    oManufacturerCatalog.ManufacturerCatalogKey = (int)GetStateValue("ManufacturerCatalogKey");
 					try
 					{
 						oManufacturerCatalog.BeginTransaction();
@@ -219,6 +219,7 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
 					{
 						OpenErrorBox( ex );
 						oManufacturerCatalog.RollBackTransaction();
+						rItem = new Result(30107,ResultSeverity.Error,@"Error updating in manufacturer catalog info viewer applet",ex);
 					}
 				}
 			}
@@ -278,7 +279,7 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
                                 }
 
 
-                                rItem = oPCat.ManufacturerParts.AddUnique(oManVendor);
+                                rItem += oPCat.ManufacturerParts.AddUnique(oManVendor);
                             }
 
                             if (rItem.IsSuccess)
@@ -305,7 +306,7 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
 
         public Result OpenPartPopup()
         {
-            string sControlName = GetControlValueContaining(@"gd").ToString();
+            string sControlName = GetControlValueContaining(@"ebPartNumber").ToString();
 
             return ( CallChildApplet("Welririx.Inventory.Setup.PartPopupApplet", new EventDelegate(this.PartPopupClosed), sControlName) );
         }
@@ -355,7 +356,7 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
                 {
                     if ( oPartRef.VendorCatalog.VendorCatalogKey == selKey )
                     {
-                        oResult = oPartRef.Delete();
+                        oResult += oPartRef.Delete();
 
                         // Remove Element from CompCollection
                         pcs.Remove(oPartRef);
@@ -370,6 +371,10 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
 				 
 
 				gs.Refresh(true);
+            }
+            else
+            {
+                pcs.RollBackTransaction();
             }
 
             return (oResult);

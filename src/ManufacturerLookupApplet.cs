@@ -164,35 +164,43 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
 				{
 					oManufacturerCatalog.BeginTransaction();
 
-					string sql = "";
-					short vIsDeleted = 0;
-					string sPartNumber = (oManufacturerCatalog.ManufacturerPartNumber ?? "").Replace("'", "''");
-					sql = "select max(Deleted)+1 MaxDeleted from PRTMFGCT where MFGPRTNO = '"+sPartNumber+"'";
-					DataSet dsIsDeleted = null;
-					DataServices.ExecSQL(oManufacturerCatalog.GetProvider(),sql,null,ref dsIsDeleted);
-					if (dsIsDeleted.Tables[0].Rows.Count>0)
+					try
 					{
-						foreach(DataRow row in dsIsDeleted.Tables[0].Rows)
+						string sql = "";
+						short vIsDeleted = 0;
+						string sPartNumber = (oManufacturerCatalog.ManufacturerPartNumber ?? "").Replace("'", "''");
+						sql = "select max(Deleted)+1 MaxDeleted from PRTMFGCT where MFGPRTNO = '"+sPartNumber+"'";
+						DataSet dsIsDeleted = null;
+						DataServices.ExecSQL(oManufacturerCatalog.GetProvider(),sql,null,ref dsIsDeleted);
+						if (dsIsDeleted.Tables[0].Rows.Count>0)
 						{
-							vIsDeleted = short.Parse(row["MaxDeleted"].ToString());
+							foreach(DataRow row in dsIsDeleted.Tables[0].Rows)
+							{
+								vIsDeleted = short.Parse(row["MaxDeleted"].ToString());
+							}
+						}
+						oManufacturerCatalog.IsDeleted	= vIsDeleted;
+						oManufacturerCatalog.ManufacturerParts.Load();
+						rItem = DeleteChildren(oManufacturerCatalog.ManufacturerParts);
+						if ( rItem.IsSuccess )
+						{
+							rItem = oManufacturerCatalog.Update();
+						}
+
+						if (rItem.IsSuccess)
+						{
+							rItem = oManufacturerCatalog.CommitTransaction();
+							RefreshGrid();
+						}
+						else
+						{
+							oManufacturerCatalog.RollBackTransaction();
 						}
 					}
-					oManufacturerCatalog.IsDeleted	= vIsDeleted;
-					oManufacturerCatalog.ManufacturerParts.Load();
-					rItem = DeleteChildren(oManufacturerCatalog.ManufacturerParts);
-					if ( rItem.IsSuccess )
+					catch
 					{
-						rItem = oManufacturerCatalog.Update();
-					}
-
-					if (rItem.IsSuccess)
-					{
-						rItem = oManufacturerCatalog.CommitTransaction();
-						RefreshGrid();
-					}
-					else
-					{
-						rItem = oManufacturerCatalog.RollBackTransaction();
+						oManufacturerCatalog.RollBackTransaction();
+						throw;
 					}
 				}
 			}
@@ -284,6 +292,7 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
             catch(Exception ex)
             {
                 OpenErrorBox(ex);
+                rItem = new Result(30107,ResultSeverity.Error,@"Error searching in manufacturer catalog lookup applet",ex);
             }
 
             return rItem;
@@ -298,7 +307,7 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
 		/// <returns></returns>
 		public Result OpenPartPopup()
 		{
-			string sControlName = GetControlValueContaining(@"gd").ToString();
+			string sControlName = GetControlValueContaining(@"ebPartNo").ToString();
 
 			return ( CallChildApplet("Welririx.Inventory.Setup.PartPopupApplet", new EventDelegate(this.ReturnFromPartPopup), sControlName) );
 		}

@@ -136,7 +136,9 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
           catch (ResultException ex)
           {
             // Code 6007 thrown during save is reported on the same edit box as a part number
-            // clash; the transaction is rolled back for any ResultException.
+            // clash; other codes return their result. The transaction is rolled back for any
+            // ResultException.
+            result = ex.Result;
             if (ex.Result.Code == 6007L)
               result = this.Page.AddCommand((Welririx.UI.Web.Controls.Command) new CmdSetValidationMsg("ebManufacturerPartNumber", "Part Number should be unique. A part with the same number already exists."));
             ((Welririx.Core.Business.IComponent) byId).RollBackTransaction();
@@ -241,9 +243,9 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
                       newComponent.AddedBy = this.CurrentUser.Employee.ToString();
                       newComponent.AddedDateTime = DateTime.Now;
                     }
-                    result = byId.ManufacturerParts.AddUnique((Welririx.Core.Business.IComponent) newComponent);
+                    result += byId.ManufacturerParts.AddUnique((Welririx.Core.Business.IComponent) newComponent);
                   }
-                  // Only the result of the last AddUnique decides whether the grid is refreshed.
+                  // Any failed AddUnique keeps the grid from being refreshed.
                   if (result.IsSuccess)
                     ((GridState) this.GetControlValue("gdVendor")).Refresh(true);
                 }

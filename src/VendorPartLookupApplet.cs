@@ -42,6 +42,7 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
       catch (Exception ex)
       {
         this.OpenErrorBox(ex);
+        result = new Result(30107L, ResultSeverity.Error, "Error searching in vendor part lookup applet", ex);
       }
       return result;
     }
