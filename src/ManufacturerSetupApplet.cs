@@ -61,9 +61,9 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
       Result success = Result.Success;
       // State is reset before the base call so a restarted flow never shows the previous entry's
       // part or confirmation values.
-      this.SaveStateValue("PartNumber", (object) null);
-      this.SaveStateValue("ManufacturerPartNumber", (object) null);
-      this.SaveStateValue("ManufacturerPartDescription", (object) null);
+      this.SaveStateValue("PartNumber", null);
+      this.SaveStateValue("ManufacturerPartNumber", null);
+      this.SaveStateValue("ManufacturerPartDescription", null);
       try
       {
         success = base.SetDefaultValues();
@@ -71,10 +71,10 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
         // empty entry.
         if (success.IsSuccess)
         {
-          IManufacturerCatalog newComponent = (IManufacturerCatalog) ServerApplication.NewComponent("Welririx.Inventory.ManufacturerCatalog", (Welririx.Core.Business.IComponent) null, this.CurrentUser);
+          IManufacturerCatalog newComponent = (IManufacturerCatalog) ServerApplication.NewComponent("Welririx.Inventory.ManufacturerCatalog", null, this.CurrentUser);
           if (newComponent != null)
           {
-            this.CompList.Add((Welririx.Core.Business.IComponent) newComponent, "ManufacturerCatalog");
+            this.CompList.Add(newComponent, m_MANUFACTURERCATALOG);
             newComponent.AddedBy = this.CurrentUser.Employee.ToString();
             newComponent.AddedDateTime = DateTime.Now;
           }
@@ -98,27 +98,27 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
     public Result SaveManufacturerCatalog()
     {
       Result result = Result.Success;
-      IManufacturerCatalog byId = (IManufacturerCatalog) this.CompList.GetByID("ManufacturerCatalog");
+      IManufacturerCatalog byId = (IManufacturerCatalog) this.CompList.GetByID(m_MANUFACTURERCATALOG);
       if (byId != null)
       {
         // The part is marked not deleted before validation so the saved entry never points at a
         // deleted part.
-        byId.Part.IsDeleted = (short) 0;
+        byId.Part.IsDeleted = 0;
         if (this.ValidatePageControls())
         {
           try
           {
-            ((Welririx.Core.Business.IComponent) byId).BeginTransaction();
-            ((Welririx.Core.Business.IComponent) byId).ProcessCollectionsRecursively = true;
-            byId.IsDeleted = (short) 0;
-            result = ((Welririx.Core.Business.IComponent) byId).Add();
+            byId.BeginTransaction();
+            byId.ProcessCollectionsRecursively = true;
+            byId.IsDeleted = 0;
+            result = byId.Add();
             if (result.IsSuccess)
             {
-              result = ((Welririx.Core.Business.IComponent) byId).CommitTransaction();
+              result = byId.CommitTransaction();
               if (result.IsSuccess)
               {
-                this.SaveStateValue("ManufacturerPartNumber", (object) byId.ManufacturerPartNumber);
-                this.SaveStateValue("ManufacturerPartDescription", (object) byId.Description);
+                this.SaveStateValue("ManufacturerPartNumber", byId.ManufacturerPartNumber);
+                this.SaveStateValue("ManufacturerPartDescription", byId.Description);
                 // State values are stored before the page switch because InitialLoad on the
                 // confirmation page reads them.
                 result = this.SetViewPage(this.PagePath + "/PostAddManufacturerCatalog.aspx");
@@ -126,11 +126,11 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
             }
             else
             {
-              ((Welririx.Core.Business.IComponent) byId).RollBackTransaction();
+              byId.RollBackTransaction();
               // Code 6011 from Add is shown as a duplicate manufacturer part number; other
               // failures return their result with no field message.
               if (result.Code == 6011L)
-                result = this.Page.AddCommand((Welririx.UI.Web.Controls.Command) new CmdSetValidationMsg("ebManufacturerPartNumber", "Manufacturer Part Number should be unique. A part with the same number already exists."));
+                result = this.Page.AddCommand(new CmdSetValidationMsg("ebManufacturerPartNumber", "Manufacturer Part Number should be unique. A part with the same number already exists."));
             }
           }
           catch (ResultException ex)
@@ -140,8 +140,8 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
             // ResultException.
             result = ex.Result;
             if (ex.Result.Code == 6007L)
-              result = this.Page.AddCommand((Welririx.UI.Web.Controls.Command) new CmdSetValidationMsg("ebManufacturerPartNumber", "Part Number should be unique. A part with the same number already exists."));
-            ((Welririx.Core.Business.IComponent) byId).RollBackTransaction();
+              result = this.Page.AddCommand(new CmdSetValidationMsg("ebManufacturerPartNumber", "Part Number should be unique. A part with the same number already exists."));
+            byId.RollBackTransaction();
           }
         }
       }
@@ -161,16 +161,13 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
           arrayList.Add(enumerator.Key.ToString());
       }
       foreach (object obj in arrayList)
-        result = this.SetControlValue(obj.ToString(), (object) "");
+        result = this.SetControlValue(obj.ToString(), "");
       return result;
     }
 
     public Result OpenPartPopup()
     {
-      return this.CallChildApplet("Welririx.Inventory.Setup.PartPopupApplet", new EventDelegate(this.PartPopupClosed), new object[1]
-      {
-        (object) this.GetControlValueContaining(this.VContext.SourceID).ToString()
-      });
+      return this.CallChildApplet("Welririx.Inventory.Setup.PartPopupApplet", new EventDelegate(this.PartPopupClosed), this.GetControlValueContaining(this.VContext.SourceID).ToString());
     }
 
     public Result PartPopupClosed(params object[] info)
@@ -191,7 +188,7 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
           if (result.IsSuccess && !result.IsNoDataFound)
             str2 = partCatalog.Description;
         }
-        result = result + this.SetControlValue("ebPartNumber", (object) str1) + this.SetControlValue("ebPartDescription", (object) str2);
+        result = result + this.SetControlValue("ebPartNumber", str1) + this.SetControlValue("ebPartDescription", str2);
       }
       return result;
     }
@@ -201,12 +198,12 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
       Result result = Result.Success;
       string str = this.GetControlValue("ebPartNumber").ToString();
       if (str == null || str.Length == 0)
-        result = this.Page.AddCommand((Welririx.UI.Web.Controls.Command) new CmdSetValidationMsg("ebPartNumber", "Specify a Part Number."));
+        result = this.Page.AddCommand(new CmdSetValidationMsg("ebPartNumber", "Specify a Part Number."));
       else
       {
         // Saved so the lookup applet can read it through GetPartNumber.
-        this.SaveStateValue("PartNumber", (object) str);
-        result = this.CallChildApplet("Welririx.Inventory.ManufacturerPartCatalog.VendorPartLookupApplet", new EventDelegate(this.OnSelectVendPart), (object[]) null);
+        this.SaveStateValue("PartNumber", str);
+        result = this.CallChildApplet("Welririx.Inventory.ManufacturerPartCatalog.VendorPartLookupApplet", new EventDelegate(this.OnSelectVendPart), null);
       }
       return result;
     }
@@ -225,14 +222,14 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
             // linked twice.
             if (gridState.SelectedRows.Count > 0)
             {
-              IManufacturerCatalog byId = (IManufacturerCatalog) this.CompList.GetByID("ManufacturerCatalog");
+              IManufacturerCatalog byId = (IManufacturerCatalog) this.CompList.GetByID(m_MANUFACTURERCATALOG);
               if (byId != null)
               {
                 try
                 {
-                  foreach (GridState.GridRow selectedRow in (CollectionBase) gridState.SelectedRows)
+                  foreach (GridState.GridRow selectedRow in gridState.SelectedRows)
                   {
-                    IManufacturerCrossReference newComponent = (IManufacturerCrossReference) ServerApplication.NewComponent("Welririx.Inventory.ManufacturerCrossReference", (Welririx.Core.Business.IComponent) null, this.CurrentUser);
+                    IManufacturerCrossReference newComponent = (IManufacturerCrossReference) ServerApplication.NewComponent("Welririx.Inventory.ManufacturerCrossReference", null, this.CurrentUser);
                     if (newComponent != null)
                     {
                       newComponent.VendorCatalog.VendorPartNumber = selectedRow.Cells["VendorPartNumber"].Value.ToString();
@@ -243,7 +240,7 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
                       newComponent.AddedBy = this.CurrentUser.Employee.ToString();
                       newComponent.AddedDateTime = DateTime.Now;
                     }
-                    result += byId.ManufacturerParts.AddUnique((Welririx.Core.Business.IComponent) newComponent);
+                    result += byId.ManufacturerParts.AddUnique(newComponent);
                   }
                   // Any failed AddUnique keeps the grid from being refreshed.
                   if (result.IsSuccess)
@@ -274,11 +271,11 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
       while (enumerator.MoveNext())
       {
         num = int.Parse(enumerator.Current.ToString());
-        foreach (IManufacturerCrossReference component in (IEnumerable) componentProperty)
+        foreach (IManufacturerCrossReference component in componentProperty)
         {
           if (component.VendorCatalog.VendorCatalogKey == num)
           {
-            result = componentProperty.Remove((Welririx.Core.Business.IComponent) component);
+            result = componentProperty.Remove(component);
             break;
           }
         }
@@ -310,12 +307,9 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
       Result result = Result.Success;
       try
       {
-        IManufacturerCatalog byId = (IManufacturerCatalog) this.CompList.GetByID("ManufacturerCatalog");
+        IManufacturerCatalog byId = (IManufacturerCatalog) this.CompList.GetByID(m_MANUFACTURERCATALOG);
         if (byId != null)
-          result = this.CallChildApplet("Welririx.Inventory.ManufacturerPartCatalog.ManufacturerInfoViewerApplet", (EventDelegate) null, new object[1]
-          {
-            (object) byId.ManufacturerCatalogKey
-          });
+          result = this.CallChildApplet("Welririx.Inventory.ManufacturerPartCatalog.ManufacturerInfoViewerApplet", null, byId.ManufacturerCatalogKey);
       }
       catch (Exception ex)
       {
@@ -327,10 +321,7 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
     public Result OnManufacturerPopup()
     {
       Result result = Result.Success;
-      result = this.CallChildApplet("Welririx.Resources.ManufacturerPopupApplet", new EventDelegate(this.OnManufacturerPopupClosed), new object[1]
-      {
-        (object) (string) this.GetControlValueContaining("ebManufacturer")
-      });
+      result = this.CallChildApplet("Welririx.Resources.ManufacturerPopupApplet", new EventDelegate(this.OnManufacturerPopupClosed), (string) this.GetControlValueContaining("ebManufacturer"));
       return result;
     }
 
@@ -340,7 +331,7 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
       if (parameters != null && parameters.Length > 0)
       {
         string str = parameters[0].ToString();
-        result = result + this.SetControlValue(this.GetDecoratedName("ebManufacturer"), (object) str);
+        result = result + this.SetControlValue(this.GetDecoratedName("ebManufacturer"), str);
       }
       return result;
     }

@@ -35,8 +35,8 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
         // Any incoming criteria are replaced, so results are always limited to the parent's part
         // number and to vendor catalog rows not marked deleted.
         wheres = new DBOperativeCollection();
-        wheres.Add((IDOperative) new IDOperativeByCommonID("Inventory", "VendorCatalog.Part.PartNumber", ComparisonOperator.Equals, (object) str));
-        wheres.Add((IDOperative) new IDOperativeByCommonID("Inventory", "VendorCatalog.IsDeleted", ComparisonOperator.Equals, (object) 0));
+        wheres.Add(new IDOperativeByCommonID("Inventory", "VendorCatalog.Part.PartNumber", ComparisonOperator.Equals, str));
+        wheres.Add(new IDOperativeByCommonID("Inventory", "VendorCatalog.IsDeleted", ComparisonOperator.Equals, 0));
         result = base.PerformSearch(wheres, substitute);
       }
       catch (Exception ex)
@@ -51,10 +51,7 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
     {
       Result result = Result.Success;
       string str = (string) this.GetControlValueContaining("ebVendCode");
-      result = this.CallChildApplet("Welririx.Resources.VendorPopupApplet", new EventDelegate(this.OnVendorPopupClosed), new object[1]
-      {
-        (object) str
-      });
+      result = this.CallChildApplet("Welririx.Resources.VendorPopupApplet", new EventDelegate(this.OnVendorPopupClosed), str);
       return result;
     }
 
@@ -64,7 +61,7 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
       if (parameters != null && parameters.Length > 0)
       {
         string str = parameters[0].ToString();
-        result = result + this.SetControlValue(this.GetDecoratedName("ebVendCode"), (object) str);
+        result = result + this.SetControlValue(this.GetDecoratedName("ebVendCode"), str);
       }
       return result;
     }
