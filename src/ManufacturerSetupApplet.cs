@@ -29,17 +29,17 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
 
     public override Result InitView()
     {
-      Result success = Result.Success;
-      success = this.SetViewPage(this.PageUrl);
-      return success;
+      Result result = Result.Success;
+      result = this.SetViewPage(this.PageUrl);
+      return result;
     }
 
     protected override Result InitialLoad()
     {
-      Result success = Result.Success;
+      Result result = Result.Success;
       try
       {
-        success = base.InitialLoad();
+        result = base.InitialLoad();
         // Only the confirmation page has these labels; the values were saved to state just before
         // the switch to this page in SaveManufacturerCatalog.
         if (this.VContext.Page.ViewPage == "PostAddManufacturerCatalog.aspx")
@@ -53,12 +53,12 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
       {
         this.OpenErrorBox(ex);
       }
-      return success;
+      return result;
     }
 
     protected override Result SetDefaultValues()
     {
-      Result success = Result.Success;
+      Result result = Result.Success;
       // State is reset before the base call so a restarted flow never shows the previous entry's
       // part or confirmation values.
       this.SaveStateValue("PartNumber", null);
@@ -66,17 +66,17 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
       this.SaveStateValue("ManufacturerPartDescription", null);
       try
       {
-        success = base.SetDefaultValues();
+        result = base.SetDefaultValues();
         // A new catalog component replaces any registered one, so a restarted flow starts from an
         // empty entry.
-        if (success.IsSuccess)
+        if (result.IsSuccess)
         {
-          IManufacturerCatalog newComponent = (IManufacturerCatalog) ServerApplication.NewComponent("Welririx.Inventory.ManufacturerCatalog", null, this.CurrentUser);
-          if (newComponent != null)
+          IManufacturerCatalog manufacturerCatalog = (IManufacturerCatalog) ServerApplication.NewComponent("Welririx.Inventory.ManufacturerCatalog", null, this.CurrentUser);
+          if (manufacturerCatalog != null)
           {
-            this.CompList.Add(newComponent, m_MANUFACTURERCATALOG);
-            newComponent.AddedBy = this.CurrentUser.Employee.ToString();
-            newComponent.AddedDateTime = DateTime.Now;
+            this.CompList.Add(manufacturerCatalog, m_MANUFACTURERCATALOG);
+            manufacturerCatalog.AddedBy = this.CurrentUser.Employee.ToString();
+            manufacturerCatalog.AddedDateTime = DateTime.Now;
           }
         }
       }
@@ -84,7 +84,7 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
       {
         this.OpenErrorBox(ex);
       }
-      return success;
+      return result;
     }
 
     protected override void CleanUpStateSettings()
@@ -98,27 +98,27 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
     public Result SaveManufacturerCatalog()
     {
       Result result = Result.Success;
-      IManufacturerCatalog byId = (IManufacturerCatalog) this.CompList.GetByID(m_MANUFACTURERCATALOG);
-      if (byId != null)
+      IManufacturerCatalog manufacturerCatalog = (IManufacturerCatalog) this.CompList.GetByID(m_MANUFACTURERCATALOG);
+      if (manufacturerCatalog != null)
       {
         // The part is marked not deleted before validation so the saved entry never points at a
         // deleted part.
-        byId.Part.IsDeleted = 0;
+        manufacturerCatalog.Part.IsDeleted = 0;
         if (this.ValidatePageControls())
         {
           try
           {
-            byId.BeginTransaction();
-            byId.ProcessCollectionsRecursively = true;
-            byId.IsDeleted = 0;
-            result = byId.Add();
+            manufacturerCatalog.BeginTransaction();
+            manufacturerCatalog.ProcessCollectionsRecursively = true;
+            manufacturerCatalog.IsDeleted = 0;
+            result = manufacturerCatalog.Add();
             if (result.IsSuccess)
             {
-              result = byId.CommitTransaction();
+              result = manufacturerCatalog.CommitTransaction();
               if (result.IsSuccess)
               {
-                this.SaveStateValue("ManufacturerPartNumber", byId.ManufacturerPartNumber);
-                this.SaveStateValue("ManufacturerPartDescription", byId.Description);
+                this.SaveStateValue("ManufacturerPartNumber", manufacturerCatalog.ManufacturerPartNumber);
+                this.SaveStateValue("ManufacturerPartDescription", manufacturerCatalog.Description);
                 // State values are stored before the page switch because InitialLoad on the
                 // confirmation page reads them.
                 result = this.SetViewPage(this.PagePath + "/PostAddManufacturerCatalog.aspx");
@@ -126,7 +126,7 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
             }
             else
             {
-              byId.RollBackTransaction();
+              manufacturerCatalog.RollBackTransaction();
               // Code 6011 from Add is shown as a duplicate manufacturer part number; other
               // failures return their result with no field message.
               if (result.Code == 6011L)
@@ -141,7 +141,7 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
             result = ex.Result;
             if (ex.Result.Code == 6007L)
               result = this.Page.AddCommand(new CmdSetValidationMsg("ebManufacturerPartNumber", "Part Number should be unique. A part with the same number already exists."));
-            byId.RollBackTransaction();
+            manufacturerCatalog.RollBackTransaction();
           }
         }
       }
@@ -152,16 +152,16 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
     {
       Result result = Result.Success;
       IDictionaryEnumerator enumerator = this.VContext.ControlValues.GetEnumerator();
-      ArrayList arrayList = new ArrayList();
+      ArrayList keys = new ArrayList();
       while (enumerator.MoveNext())
       {
         // Matches any control key containing "eb" anywhere, not only as a prefix. Keys are
         // collected first so the dictionary is not changed while it is enumerated.
         if (enumerator.Key.ToString().IndexOf("eb") != -1)
-          arrayList.Add(enumerator.Key.ToString());
+          keys.Add(enumerator.Key.ToString());
       }
-      foreach (object obj in arrayList)
-        result = this.SetControlValue(obj.ToString(), "");
+      foreach (object key in keys)
+        result = this.SetControlValue(key.ToString(), "");
       return result;
     }
 
@@ -177,18 +177,18 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
       // unchanged.
       if (info != null && info.Length > 0 && !(info[0] is bool))
       {
-        string str1 = info[0].ToString();
-        string str2 = "";
+        string partNumber = info[0].ToString();
+        string partDescription = "";
         IPartCatalog partCatalog = (IPartCatalog) this.NewComponent("Welririx.Inventory.PartCatalog");
         if (partCatalog != null)
         {
-          partCatalog.PartNumber = str1;
+          partCatalog.PartNumber = partNumber;
           result += partCatalog.Load();
           // With no matching part the number is still filled in and the description is left empty.
           if (result.IsSuccess && !result.IsNoDataFound)
-            str2 = partCatalog.Description;
+            partDescription = partCatalog.Description;
         }
-        result = result + this.SetControlValue("ebPartNumber", str1) + this.SetControlValue("ebPartDescription", str2);
+        result = result + this.SetControlValue("ebPartNumber", partNumber) + this.SetControlValue("ebPartDescription", partDescription);
       }
       return result;
     }
@@ -196,13 +196,13 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
     public Result OpenVendLookupWin()
     {
       Result result = Result.Success;
-      string str = this.GetControlValue("ebPartNumber").ToString();
-      if (str == null || str.Length == 0)
+      string partNumber = this.GetControlValue("ebPartNumber").ToString();
+      if (partNumber == null || partNumber.Length == 0)
         result = this.Page.AddCommand(new CmdSetValidationMsg("ebPartNumber", "Specify a Part Number."));
       else
       {
         // Saved so the lookup applet can read it through GetPartNumber.
-        this.SaveStateValue("PartNumber", str);
+        this.SaveStateValue("PartNumber", partNumber);
         result = this.CallChildApplet("Welririx.Inventory.ManufacturerPartCatalog.VendorPartLookupApplet", new EventDelegate(this.OnSelectVendPart), null);
       }
       return result;
@@ -222,25 +222,25 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
             // linked twice.
             if (gridState.SelectedRows.Count > 0)
             {
-              IManufacturerCatalog byId = (IManufacturerCatalog) this.CompList.GetByID(m_MANUFACTURERCATALOG);
-              if (byId != null)
+              IManufacturerCatalog manufacturerCatalog = (IManufacturerCatalog) this.CompList.GetByID(m_MANUFACTURERCATALOG);
+              if (manufacturerCatalog != null)
               {
                 try
                 {
                   foreach (GridState.GridRow selectedRow in gridState.SelectedRows)
                   {
-                    IManufacturerCrossReference newComponent = (IManufacturerCrossReference) ServerApplication.NewComponent("Welririx.Inventory.ManufacturerCrossReference", null, this.CurrentUser);
-                    if (newComponent != null)
+                    IManufacturerCrossReference crossReference = (IManufacturerCrossReference) ServerApplication.NewComponent("Welririx.Inventory.ManufacturerCrossReference", null, this.CurrentUser);
+                    if (crossReference != null)
                     {
-                      newComponent.VendorCatalog.VendorPartNumber = selectedRow.Cells["VendorPartNumber"].Value.ToString();
+                      crossReference.VendorCatalog.VendorPartNumber = selectedRow.Cells["VendorPartNumber"].Value.ToString();
                       // Throws if the grid cell is not an integer; the catch shows it in the error
                       // box.
-                      newComponent.VendorCatalog.VendorCatalogKey = int.Parse(selectedRow.Cells["VendorCatalogKey"].Value.ToString());
-                      newComponent.VendorCatalog.Vendor.Code = selectedRow.Cells["Vendor.Code"].Value.ToString();
-                      newComponent.AddedBy = this.CurrentUser.Employee.ToString();
-                      newComponent.AddedDateTime = DateTime.Now;
+                      crossReference.VendorCatalog.VendorCatalogKey = int.Parse(selectedRow.Cells["VendorCatalogKey"].Value.ToString());
+                      crossReference.VendorCatalog.Vendor.Code = selectedRow.Cells["Vendor.Code"].Value.ToString();
+                      crossReference.AddedBy = this.CurrentUser.Employee.ToString();
+                      crossReference.AddedDateTime = DateTime.Now;
                     }
-                    result += byId.ManufacturerParts.AddUnique(newComponent);
+                    result += manufacturerCatalog.ManufacturerParts.AddUnique(crossReference);
                   }
                   // Any failed AddUnique keeps the grid from being refreshed.
                   if (result.IsSuccess)
@@ -265,17 +265,17 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
     protected override Result DeleteGridRows(GridState gs, string comp)
     {
       Result result = Result.Success;
-      Welririx.Core.Business.ComponentCollection componentProperty = (Welririx.Core.Business.ComponentCollection) this.GetComponentProperty(gs.Bind);
-      int num = 0;
+      Welririx.Core.Business.ComponentCollection crossReferences = (Welririx.Core.Business.ComponentCollection) this.GetComponentProperty(gs.Bind);
+      int vendorCatalogKey = 0;
       IEnumerator enumerator = gs.DeletedKeys.GetEnumerator();
       while (enumerator.MoveNext())
       {
-        num = int.Parse(enumerator.Current.ToString());
-        foreach (IManufacturerCrossReference component in componentProperty)
+        vendorCatalogKey = int.Parse(enumerator.Current.ToString());
+        foreach (IManufacturerCrossReference component in crossReferences)
         {
-          if (component.VendorCatalog.VendorCatalogKey == num)
+          if (component.VendorCatalog.VendorCatalogKey == vendorCatalogKey)
           {
-            result = componentProperty.Remove(component);
+            result = crossReferences.Remove(component);
             break;
           }
         }
@@ -307,9 +307,9 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
       Result result = Result.Success;
       try
       {
-        IManufacturerCatalog byId = (IManufacturerCatalog) this.CompList.GetByID(m_MANUFACTURERCATALOG);
-        if (byId != null)
-          result = this.CallChildApplet("Welririx.Inventory.ManufacturerPartCatalog.ManufacturerInfoViewerApplet", null, byId.ManufacturerCatalogKey);
+        IManufacturerCatalog manufacturerCatalog = (IManufacturerCatalog) this.CompList.GetByID(m_MANUFACTURERCATALOG);
+        if (manufacturerCatalog != null)
+          result = this.CallChildApplet("Welririx.Inventory.ManufacturerPartCatalog.ManufacturerInfoViewerApplet", null, manufacturerCatalog.ManufacturerCatalogKey);
       }
       catch (Exception ex)
       {
@@ -330,8 +330,8 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
       Result result = Result.Success;
       if (parameters != null && parameters.Length > 0)
       {
-        string str = parameters[0].ToString();
-        result = result + this.SetControlValue(this.GetDecoratedName("ebManufacturer"), str);
+        string manufacturer = parameters[0].ToString();
+        result = result + this.SetControlValue(this.GetDecoratedName("ebManufacturer"), manufacturer);
       }
       return result;
     }

@@ -29,13 +29,13 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
     protected override Result PerformSearch(DBOperativeCollection wheres, bool substitute)
     {
       Result result = Result.Success;
-      string str = this.GetDelegateProperty(this.ParentDelegate, "GetPartNumber").ToString();
+      string partNumber = this.GetDelegateProperty(this.ParentDelegate, "GetPartNumber").ToString();
       try
       {
         // Any incoming criteria are replaced, so results are always limited to the parent's part
         // number and to vendor catalog rows not marked deleted.
         wheres = new DBOperativeCollection();
-        wheres.Add(new IDOperativeByCommonID("Inventory", "VendorCatalog.Part.PartNumber", ComparisonOperator.Equals, str));
+        wheres.Add(new IDOperativeByCommonID("Inventory", "VendorCatalog.Part.PartNumber", ComparisonOperator.Equals, partNumber));
         wheres.Add(new IDOperativeByCommonID("Inventory", "VendorCatalog.IsDeleted", ComparisonOperator.Equals, 0));
         result = base.PerformSearch(wheres, substitute);
       }
@@ -50,8 +50,8 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
     public Result OnVendorPopup()
     {
       Result result = Result.Success;
-      string str = (string) this.GetControlValueContaining("ebVendCode");
-      result = this.CallChildApplet("Welririx.Resources.VendorPopupApplet", new EventDelegate(this.OnVendorPopupClosed), str);
+      string vendorCode = (string) this.GetControlValueContaining("ebVendCode");
+      result = this.CallChildApplet("Welririx.Resources.VendorPopupApplet", new EventDelegate(this.OnVendorPopupClosed), vendorCode);
       return result;
     }
 
@@ -60,8 +60,8 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
       Result result = Result.Success;
       if (parameters != null && parameters.Length > 0)
       {
-        string str = parameters[0].ToString();
-        result = result + this.SetControlValue(this.GetDecoratedName("ebVendCode"), str);
+        string vendorCode = parameters[0].ToString();
+        result = result + this.SetControlValue(this.GetDecoratedName("ebVendCode"), vendorCode);
       }
       return result;
     }
