@@ -259,8 +259,8 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
                 if (gs != null && gs.SelectedRows.Count > 0)
                 {
 
-                    IManufacturerCatalog oPCat = (IManufacturerCatalog)this.CompList.GetByID(m_MANUFACTURERCATALOG);
-                    if (oPCat != null)
+                    IManufacturerCatalog oManufacturerCatalog = (IManufacturerCatalog)this.CompList.GetByID(m_MANUFACTURERCATALOG);
+                    if (oManufacturerCatalog != null)
                     {
                         try
                         {
@@ -279,7 +279,7 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
                                 }
 
 
-                                rItem += oPCat.ManufacturerParts.AddUnique(oManVendor);
+                                rItem += oManufacturerCatalog.ManufacturerParts.AddUnique(oManVendor);
                             }
 
                             if (rItem.IsSuccess)
@@ -306,9 +306,9 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
 
         public Result OpenPartPopup()
         {
-            string sControlName = GetControlValueContaining(@"ebPartNumber").ToString();
+            string sPartNumber = GetControlValueContaining(@"ebPartNumber").ToString();
 
-            return ( CallChildApplet("Welririx.Inventory.Setup.PartPopupApplet", new EventDelegate(this.PartPopupClosed), sControlName) );
+            return ( CallChildApplet("Welririx.Inventory.Setup.PartPopupApplet", new EventDelegate(this.PartPopupClosed), sPartNumber) );
         }
 
         public Result PartPopupClosed(params object[] info)

@@ -218,9 +218,9 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
 			Result rItem = Result.Success;
 			if ( coll != null && coll.Count > 0 )
 			{
-				foreach( IManufacturerCrossReference oAdParty in coll )
+				foreach( IManufacturerCrossReference oCrossReference in coll )
 				{
-					rItem = oAdParty.Delete();
+					rItem = oCrossReference.Delete();
 					if (!rItem.IsSuccess)
 					{
 						break;
@@ -307,9 +307,9 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
 		/// <returns></returns>
 		public Result OpenPartPopup()
 		{
-			string sControlName = GetControlValueContaining(@"ebPartNo").ToString();
+			string sPartNumber = GetControlValueContaining(@"ebPartNo").ToString();
 
-			return ( CallChildApplet("Welririx.Inventory.Setup.PartPopupApplet", new EventDelegate(this.ReturnFromPartPopup), sControlName) );
+			return ( CallChildApplet("Welririx.Inventory.Setup.PartPopupApplet", new EventDelegate(this.ReturnFromPartPopup), sPartNumber) );
 		}
 
 		/// <summary>
