@@ -12,7 +12,7 @@ namespace Welririx.Inventory.ManufacturerPartCatalog
     protected GroupBox GroupBox2;
     protected NavigationBar NavigationBar1;
     protected TextTemplate ttHeader;
-    protected TextTemplate ttMfrPrtno;
+    protected TextTemplate ttMfrPrtNo;
     protected TextTemplate ttMfrDesc;
     protected GroupBox GroupBox1;
 
